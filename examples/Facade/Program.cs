@@ -1,0 +1,66 @@
+using System;
+using Solver_FEA_2D;
+
+namespace Facade
+{
+    /// <summary>
+    /// A short start with the library: one façade frame of two mullions and two transoms in the
+    /// XZ plane (N, mm), built and inspected through Wrapper.
+    /// </summary>
+    class Program
+    {
+        static int Main()
+        {
+            Wrapper solver;
+            try
+            {
+                solver = new Wrapper();
+            }
+            catch (SolverException e)
+            {
+                Console.Error.WriteLine(e.getMsg());
+                return 1;
+            }
+
+            IntPtr model = solver.createModel();
+
+            solver.addMaterial(model, 1, 70000, 0.3, 160, 2.7e-5);
+            solver.addSection(model, 1, 1500, 1.0e6, 4.0e6, 1.5e6, 5.0e4, 2.5e4, 0);
+            solver.addNode(model, 1, 0, 0, 0);
+            solver.addNode(model, 2, 1500, 0, 0);
+            solver.addNode(model, 3, 0, 0, 3000);
+            solver.addNode(model, 4, 1500, 0, 3000);
+            solver.addMullion(model, 1, 1, 3, 0);
+            solver.addMullion(model, 2, 2, 4, 0);
+            solver.addTransom(model, 3, 1, 2, 0);
+            solver.addTransom(model, 4, 3, 4, 0);
+            for (int bar = 1; bar <= 2; bar++)
+            {
+                solver.setMullionSection(model, bar, 1);
+                solver.setMullionMaterial(model, bar, 1);
+                solver.setTransomSection(model, bar + 2, 1);
+                solver.setTransomMaterial(model, bar + 2, 1);
+            }
+
+            for (int bar = 1; bar <= 4; bar++)
+            {
+                double ox = 0, oy = 0, oz = 0, x1 = 0, x2 = 0, x3 = 0, y1 = 0, y2 = 0, y3 = 0, z1 = 0, z2 = 0, z3 = 0;
+                solver.getLocalCoordSystem(model, bar, ref ox, ref oy, ref oz, ref x1, ref x2, ref x3, ref y1, ref y2, ref y3, ref z1, ref z2, ref z3);
+                Console.WriteLine("bar {0}: origin ({1}, {2}, {3}) x ({4:0.###}, {5:0.###}, {6:0.###}) y ({7:0.###}, {8:0.###}, {9:0.###}) z ({10:0.###}, {11:0.###}, {12:0.###})",
+                                  bar, ox, oy, oz, x1, x2, x3, y1, y2, y3, z1, z2, z3);
+            }
+
+            try
+            {
+                solver.addNode(model, 1, 0, 0, 0);
+            }
+            catch (SolverException e)
+            {
+                Console.WriteLine("node 1 again: " + e.getMsg());
+            }
+
+            solver.destroyModel(model);
+            return 0;
+        }
+    }
+}
