@@ -46,6 +46,54 @@ namespace Solver_FEA_2D.Tests
         }
 
         /// <summary>
+        /// Bar 1 from node 1 (0,0,0) to node 2 (L,0,0), with section 1 and material 1 of the frame.
+        /// </summary>
+        protected void addBeam(double length)
+        {
+            solver.addMaterial(model, 1, 70000, 0.3, 160, 2.7e-5);
+            solver.addSection(model, 1, 1500, 1.0e6, 4.0e6, 1.5e6, 5.0e4, 2.5e4, 0);
+            solver.addNode(model, 1, 0, 0, 0);
+            solver.addNode(model, 2, length, 0, 0);
+            solver.addBar(model, 1, 1, 2, 0);
+            solver.setBarSection(model, 1, 1);
+            solver.setBarMaterial(model, 1, 1);
+        }
+
+        /// <summary>
+        /// Adds support id, rigid in the flagged global components UX UY UZ RX RY RZ, and sets it
+        /// on the node.
+        /// </summary>
+        protected void support(int id, int node, params bool[] rigid)
+        {
+            solver.addSupport(model, id, 0, 0, 0, rigid[0], rigid[1], rigid[2], rigid[3], rigid[4], rigid[5], 0, 0, 0, 0, 0, 0);
+            solver.setSupport(model, node, id);
+        }
+
+        protected void calculate()
+        {
+            bool stable = false;
+            solver.calculate(model, ref stable);
+            Assert.True(stable);
+        }
+
+        /// <summary>
+        /// N, Vy, Vz, Mx, My, Mz of a bar at a position, in a combination.
+        /// </summary>
+        protected double[] force(int bar, int comb, double position)
+        {
+            double[] f = new double[6];
+            solver.getResultForce(model, bar, comb, position, ref f[0], ref f[1], ref f[2], ref f[3], ref f[4], ref f[5]);
+            return f;
+        }
+
+        protected double[] reaction(int node, int comb)
+        {
+            double[] r = new double[6];
+            solver.getResultReaction(model, node, comb, ref r[0], ref r[1], ref r[2], ref r[3], ref r[4], ref r[5]);
+            return r;
+        }
+
+        /// <summary>
         /// Asserts that the call throws the SolverException of that code.
         /// </summary>
         protected static void fails(int code, Action call)

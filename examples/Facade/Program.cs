@@ -59,6 +59,37 @@ namespace Facade
                 Console.WriteLine("node 1 again: " + e.getMsg());
             }
 
+            // Pinned mullion feet, the tops held against the wind (along Y), and one load case with
+            // the self-weight and 500 N along X at the top of mullion 1.
+            solver.addSupport(model, 1, 0, 0, 0, true, true, true, false, false, false, 0, 0, 0, 0, 0, 0);
+            solver.setSupport(model, 1, 1);
+            solver.setSupport(model, 2, 1);
+            solver.addWindLoadSupport(model, 3, 0, 0, 90);
+            solver.addWindLoadSupport(model, 4, 0, 0, 90);
+            solver.addLoadCase(model, 1, 0, 1, 0, 0, 0);
+            solver.addDeadLoad(model, 1, 1, 1);
+            solver.addNodeLoad(model, 2, 1, 0, 0, 0, 500, 0, 0, 0, 0, 0);
+            solver.setNodeLoad(model, 2, 3);
+            bool stable = false;
+            solver.calculate(model, ref stable);
+            Console.WriteLine("stable: {0}, combinations: {1}, type of the first: {2}", stable, solver.getCombinationCount(model), solver.getCombinationType(model, 0));
+
+            double[] positions = new double[solver.getResultsNumberOfDivision(model, 1)];
+            solver.getResultsPositions(model, 1, ref positions[0], positions.Length);
+            Console.WriteLine("mullion 1 result positions: " + string.Join(" ", positions));
+            double dx = 0, dy = 0, dz = 0;
+            solver.getResultDisplacement(model, 1, 0, 0.5, false, ref dx, ref dy, ref dz);
+            Console.WriteLine("mullion 1 at mid-height: displacement ({0:0.####}, {1:0.####}, {2:0.####}) mm", dx, dy, dz);
+            double n = 0, vy = 0, vz = 0, mx = 0, my = 0, mz = 0;
+            solver.getResultForce(model, 1, 0, 0.5, ref n, ref vy, ref vz, ref mx, ref my, ref mz);
+            Console.WriteLine("mullion 1 at mid-height: N {0:0.##} Vy {1:0.##} Vz {2:0.##} N, Mx {3:0.##} My {4:0.##} Mz {5:0.##} Nmm", n, vy, vz, mx, my, mz);
+            for (int node = 1; node <= 2; node++)
+            {
+                double fx = 0, fy = 0, fz = 0;
+                solver.getResultReaction(model, node, 0, ref fx, ref fy, ref fz, ref mx, ref my, ref mz);
+                Console.WriteLine("reaction at node {0}: ({1:0.##}, {2:0.##}, {3:0.##}) N", node, fx, fy, fz);
+            }
+
             solver.destroyModel(model);
             return 0;
         }
