@@ -45,6 +45,8 @@ struct Bar
     int kind, n1, n2;
     double gamma;
     int sec = NONE, mat = NONE, rel = NONE;
+    int limitKind = 0;             // 0 none, else 1 + BAR (a limit by id), MULLION or TRANSOM:
+    std::array<double, 3> limit{}; // abs, rel, useRel / abs, rel / absDead, relDead, relWind
 };
 
 struct Material { double E, nu, fy, rho; };
@@ -67,14 +69,26 @@ struct Support
     double k[6];
 };
 
-enum LoadKind { DEAD, NODE, LINE, POINT };
+enum LoadKind { DEAD, NODE, LINE, POINT, SURFACE, WIND, SNOW, CLADDING_DEAD };
 
 struct Load
 {
     int kind, lcase;
     std::vector<double> v; // its values, vectors already turned into the load's axes
     bool relative, local;
-    std::vector<int> on;   // the nodes or bars it is set on
+    std::vector<int> on;   // the nodes, bars or claddings it is set on
+};
+
+struct Cladding
+{
+    std::vector<V> pts;
+    int block = NONE;
+};
+
+struct Block
+{
+    double distance;
+    bool relative;
 };
 
 struct Case
@@ -102,6 +116,9 @@ struct Model
     std::map<int, Case> cases;
     std::vector<int> caseOrder;
     std::map<int, Load> loads;
+    std::map<int, Cladding> claddings;
+    std::map<int, Block> blocks;
+    std::map<int, std::array<double, 3>> limits;
     // The results of the last successful calculate.
     bool solved = false;
     int n = 0;
@@ -179,6 +196,48 @@ static int setMaterial(Model *m, int kind, int id, int mat)
     return 0;
 }
 
+/// The cladding's axes: x along its first edge, z its normal (by the order of its vertices),
+/// y = z × x; returns its area.
+static double claddingAxes(const Cladding &c, V e[3])
+{
+    V n{0, 0, 0};
+    for (size_t i = 0; i < c.pts.size(); i++)
+        n = n + cross(c.pts[i], c.pts[(i + 1) % c.pts.size()]);
+    e[0] = unit(c.pts[1] - c.pts[0]);
+    e[2] = unit(n);
+    e[1] = cross(e[2], e[0]);
+    return norm(n) / 2;
+}
+
+/// 49 for fewer than three vertices or no area, 33 for a vertex off the plane, 34 for two edges
+/// that cross.
+static int validate(const Cladding &c)
+{
+    size_t k = c.pts.size();
+    V e[3], mid{0, 0, 0};
+    double size = 0;
+    for (V p : c.pts)
+        mid = mid + (1.0 / k) * p;
+    for (V p : c.pts)
+        size = std::max(size, norm(p - mid));
+    if (k < 3 || !(claddingAxes(c, e) > 1e-12 * size * size))
+        return 49;
+    for (V p : c.pts)
+        if (std::fabs(dot(p - mid, e[2])) > 1e-6 * size)
+            return 33;
+    auto side = [&](V a, V b, V p) { return dot(cross(b - a, p - a), e[2]); };
+    for (size_t i = 0; i < k; i++)
+        for (size_t j = i + 2; j < k; j++)
+        {
+            if (i == 0 && j == k - 1)
+                continue;
+            V a = c.pts[i], b = c.pts[(i + 1) % k], p = c.pts[j], q = c.pts[(j + 1) % k];
+            if (side(a, b, p) * side(a, b, q) < 0 && side(p, q, a) * side(p, q, b) < 0)
+                return 34;
+        }
+    return 0;
+}
+
 typedef std::array<std::array<double, 12>, 12> M12;
 
 /// The local stiffness of a 3D Euler–Bernoulli element of length L, in the order u v w θx θy θz
@@ -232,6 +291,10 @@ static int analyse(Model *m)
             return 39;
     if (m->cases.empty())
         return 40;
+    for (auto &[lid, ld] : m->loads)
+        for (int on : ld.on)
+            if (ld.kind >= SURFACE && validate(m->claddings[on]))
+                return validate(m->claddings[on]);
 
     // Points: the bars' nodes and cut points, numbered along the bars.
     int n = m->division, count = 0;
@@ -356,10 +419,49 @@ static int analyse(Model *m)
                 }
             }
         };
+        // A force at x goes to the nearest point of the nearest bar.
+        auto addNear = [&](V x, V f) {
+            int best = NONE;
+            double dist = INFINITY, at = 0;
+            for (auto &[id, b] : m->bars)
+            {
+                V p = m->nodes[b.n1], d = m->nodes[b.n2] - p;
+                double t = std::min(1.0, std::max(0.0, dot(x - p, d) / dot(d, d)));
+                if (norm(p + t * d - x) < dist)
+                    best = id, dist = norm(p + t * d - x), at = t;
+            }
+            addAt(best, at, f, V{0, 0, 0});
+        };
         for (auto &[lid, ld] : m->loads)
         {
             if (ld.lcase != lc)
                 continue;
+            for (int on : ld.on)
+                if (ld.kind >= SURFACE)
+                {
+                    const Cladding &c = m->claddings[on];
+                    V e[3], g = m->gravity, p{ld.v[0], ld.v[1], ld.v[2]};
+                    double A = claddingAxes(c, e);
+                    V total = ld.kind == SURFACE ? (ld.local ? A * (p[0] * e[0] + p[1] * e[1] + p[2] * e[2]) : A * p)
+                            : ld.kind == WIND ? p[0] * A * e[2]
+                            : ld.kind == SNOW ? p[0] * A * std::fabs(dot(e[2], g)) * g : p[0] * A * g;
+                    if (ld.kind == CLADDING_DEAD && c.block != NONE)
+                    {
+                        // Half each to two points of the lowest edge, the block's distance from its ends.
+                        size_t low = 0, k = c.pts.size();
+                        for (size_t i = 1; i < k; i++)
+                            if (dot(c.pts[i] + c.pts[(i + 1) % k], g) > dot(c.pts[low] + c.pts[(low + 1) % k], g))
+                                low = i;
+                        V a = c.pts[low], b = c.pts[(low + 1) % k];
+                        const Block &bl = m->blocks[c.block];
+                        double d = bl.relative ? bl.distance : bl.distance / norm(b - a);
+                        addNear(a + d * (b - a), 0.5 * total);
+                        addNear(b + d * (a - b), 0.5 * total);
+                    }
+                    else
+                        for (V x : c.pts)
+                            addNear(x, (1.0 / c.pts.size()) * total);
+                }
             const std::vector<double> &v = ld.v;
             if (ld.kind == DEAD)
                 for (auto &[id, b] : m->bars)
@@ -850,6 +952,202 @@ void SML_GetResultReaction(Model *m, int node, int comb, double *fx, double *fy,
     double *out[] = {fx, fy, fz, mx, my, mz};
     for (int i = 0; i < 6; i++)
         *out[i] = m->reactions[node][comb][i];
+}
+
+// ---- Cladding ----
+
+void SML_AddCladding(Model *m, int id, int *err)
+{
+    REC(id);
+    *err = m->claddings.count(id) ? 31 : 0;
+    if (!*err)
+        m->claddings[id] = Cladding();
+}
+
+void SML_AddNode2Cladding(Model *m, int id, double x, double y, double z, int *err)
+{
+    REC(id, x, y, z);
+    *err = m->claddings.count(id) ? 0 : 32;
+    if (!*err)
+        m->claddings[id].pts.push_back(V{x, y, z});
+}
+
+void SML_ValidateCladding(Model *m, int id, int *err)
+{
+    REC(id);
+    *err = m->claddings.count(id) ? validate(m->claddings[id]) : 32;
+}
+
+void SML_AddSurfaceLoadCladding(Model *m, int id, int lcase, double px, double py, double pz, int local, int *err)
+{
+    REC(id, lcase, px, py, pz, local);
+    *err = newLoad(m, id, lcase, SURFACE, {px, py, pz}, false, local);
+}
+
+void SML_AddWindLoadCladding(Model *m, int id, int lcase, double p, int *err)
+{
+    REC(id, lcase, p);
+    *err = newLoad(m, id, lcase, WIND, {p, 0, 0});
+}
+
+void SML_AddSnowLoadCladding(Model *m, int id, int lcase, double p, int *err)
+{
+    REC(id, lcase, p);
+    *err = newLoad(m, id, lcase, SNOW, {p, 0, 0});
+}
+
+void SML_AddDeadLoadCladding(Model *m, int id, int lcase, double p, int *err)
+{
+    REC(id, lcase, p);
+    *err = newLoad(m, id, lcase, CLADDING_DEAD, {p, 0, 0});
+}
+
+void SML_SetCladdingLoad(Model *m, int id, int cladding, int *err)
+{
+    REC(id, cladding);
+    *err = setLoad(m, id, {SURFACE, WIND, SNOW, CLADDING_DEAD}, cladding, m->claddings.count(cladding) ? 0 : 32);
+}
+
+void SML_AddGlazingBlock(Model *m, int id, double distance, int relative, int *err)
+{
+    REC(id, distance, relative);
+    *err = m->blocks.count(id) ? 28 : distance < 0 || (relative && distance > 1) ? 62 : 0;
+    if (!*err)
+        m->blocks[id] = Block{distance, relative != 0};
+}
+
+void SML_SetCladdingGlazingBlock(Model *m, int cladding, int block, int *err)
+{
+    REC(cladding, block);
+    *err = !m->claddings.count(cladding) ? 32 : !m->blocks.count(block) ? 27 : 0;
+    if (!*err)
+        m->claddings[cladding].block = block;
+}
+
+// ---- Design checks ----
+
+static int setLimit(Model *m, int id, int kind, std::array<double, 3> limit, bool bad)
+{
+    Bar *b = findBar(m, id, kind);
+    if (!b)
+        return 4;
+    if (bad)
+        return 61;
+    b->limitKind = kind + 1;
+    b->limit = limit;
+    return 0;
+}
+
+void SML_AddLimitDisplacement(Model *m, int id, double abs, double rel, int useRel, int *err)
+{
+    REC(id, abs, rel, useRel);
+    *err = m->limits.count(id) ? 59 : abs <= 0 || (useRel && rel <= 0) ? 61 : 0;
+    if (!*err)
+        m->limits[id] = {abs, rel, (double)(useRel != 0)};
+}
+
+void SML_SetBarLimitDisplacement(Model *m, int bar, int id, int *err)
+{
+    REC(bar, id);
+    *err = !m->bars.count(bar) ? 4 : !m->limits.count(id) ? 60 : setLimit(m, bar, BAR, m->limits[id], false);
+}
+
+void SML_AddLimitDeflectionMullion(Model *m, int bar, double abs, double rel, int *err)
+{
+    REC(bar, abs, rel);
+    *err = setLimit(m, bar, MULLION, {abs, rel, 0}, abs <= 0 || rel <= 0);
+}
+
+void SML_AddLimitDeflectionTransom(Model *m, int bar, double absDead, double relDead, double relWind, int *err)
+{
+    REC(bar, absDead, relDead, relWind);
+    *err = setLimit(m, bar, TRANSOM, {absDead, relDead, relWind}, absDead <= 0 || relDead <= 0 || relWind <= 0);
+}
+
+/// Over points and combinations: the largest deflection from the chord of the end
+/// displacements in local y and z, and the largest |N|, |My| and |Mz|.
+static void extremes(Model *m, int bar, double d[2], double f[3])
+{
+    V e[3];
+    axes(m, m->bars[bar], e);
+    d[0] = d[1] = f[0] = f[1] = f[2] = 0;
+    for (const std::vector<Point> &p : m->barResults[bar])
+        for (int i = 0; i <= m->n; i++)
+        {
+            double t = (double)i / m->n;
+            for (int a = 0; a < 2; a++)
+            {
+                double u = 0;
+                for (int c = 0; c < 3; c++)
+                    u += e[1 + a][c] * (p[i][c] - (1 - t) * p[0][c] - t * p[m->n][c]);
+                d[a] = std::max(d[a], std::fabs(u));
+            }
+            f[0] = std::max(f[0], std::fabs(p[i][3]));
+            f[1] = std::max(f[1], std::fabs(p[i][7]));
+            f[2] = std::max(f[2], std::fabs(p[i][8]));
+        }
+}
+
+/// The bar's deflection limits in local y and z from its length; false when it has none.
+static bool limits(Model *m, const Bar &b, double l[2])
+{
+    double L = norm(m->nodes[b.n2] - m->nodes[b.n1]);
+    const std::array<double, 3> &v = b.limit;
+    if (b.limitKind == 1 + BAR)
+        l[0] = l[1] = v[2] ? std::min(v[0], v[1] * L) : v[0];
+    else if (b.limitKind == 1 + MULLION)
+        l[0] = l[1] = std::min(v[0], v[1] * L);
+    else if (b.limitKind == 1 + TRANSOM)
+        l[0] = v[2] * L, l[1] = std::min(v[0], v[1] * L);
+    return b.limitKind != 0;
+}
+
+void SML_GetResultRatioForDisplacement(Model *m, int bar, double *r1, double *r2, double *d1, double *d2, double *l1, double *l2, int *err)
+{
+    REC(bar);
+    double d[2], f[3], l[2];
+    *err = !m->bars.count(bar) ? 4 : readable(m, bar, NONE);
+    if (!*err && !limits(m, m->bars[bar], l))
+        *err = 60;
+    if (*err)
+        return;
+    extremes(m, bar, d, f);
+    *d1 = d[0], *d2 = d[1], *l1 = l[0], *l2 = l[1], *r1 = d[0] / l[0], *r2 = d[1] / l[1];
+}
+
+void SML_GetResultRatioForStress(Model *m, int bar, int type, double *ratio, double *stress, double *limit, int *err)
+{
+    REC(bar, type);
+    *err = !m->bars.count(bar) ? 4 : readable(m, bar, NONE);
+    if (!*err && (type < 0 || type > 2))
+        *err = 1;
+    if (*err)
+        return;
+    const Bar &b = m->bars[bar];
+    const Section &s = m->sections[b.sec];
+    double top = 0;
+    for (const std::vector<Point> &p : m->barResults[bar])
+        for (const Point &q : p)
+            top = std::max(top, (type != 2) * std::fabs(q[3]) / s.A + (type != 1) * (std::fabs(q[7]) / s.Wy + std::fabs(q[8]) / s.Wz));
+    *stress = top;
+    *limit = m->materials[b.mat].fy;
+    *ratio = top / *limit;
+}
+
+void SML_GetResultMinimumSection(Model *m, int bar, double *ix, double *iy, double *iz, double *w1, double *w2, int *err)
+{
+    REC(bar);
+    *err = !m->bars.count(bar) ? 4 : readable(m, bar, NONE);
+    if (*err)
+        return;
+    const Bar &b = m->bars[bar];
+    const Section &s = m->sections[b.sec];
+    double d[2], f[3], l[2], fy = m->materials[b.mat].fy;
+    extremes(m, bar, d, f);
+    *w1 = f[1] / fy, *w2 = f[2] / fy;
+    bool limited = limits(m, b, l);
+    double r1 = limited ? d[0] / l[0] : 0, r2 = limited ? d[1] / l[1] : 0;
+    *iy = s.Iy * r2, *iz = s.Iz * r1, *ix = s.Ix * std::max(r1, r2);
 }
 
 }

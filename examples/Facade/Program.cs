@@ -70,6 +70,27 @@ namespace Facade
             solver.addDeadLoad(model, 1, 1, 1);
             solver.addNodeLoad(model, 2, 1, 0, 0, 0, 500, 0, 0, 0, 0, 0);
             solver.setNodeLoad(model, 2, 3);
+            // A glass pane on the four frame nodes: wind in a second load case, its weight in the
+            // first, set on a glazing block 100 mm from each end of its lowest edge.
+            solver.addCladding(model, 1);
+            solver.addNode2Cladding(model, 1, 0, 0, 0);
+            solver.addNode2Cladding(model, 1, 1500, 0, 0);
+            solver.addNode2Cladding(model, 1, 1500, 0, 3000);
+            solver.addNode2Cladding(model, 1, 0, 0, 3000);
+            solver.validateCladding(model, 1);
+            solver.addLoadCase(model, 2, 1, 1, 0, 0, 0);
+            solver.addWindLoadCladding(model, 3, 2, 0.0008);
+            solver.setCladdingLoad(model, 3, 1);
+            solver.addDeadLoadCladding(model, 4, 1, 0.0006);
+            solver.setCladdingLoad(model, 4, 1);
+            solver.addGlazingBlock(model, 1, 100, false);
+            solver.setCladdingGlazingBlock(model, 1, 1);
+            for (int bar = 1; bar <= 2; bar++)
+            {
+                solver.addLimitDeflectionMullion(model, bar, 15, 1.0 / 200);
+                solver.addLimitDeflectionTransom(model, bar + 2, 3, 1.0 / 500, 1.0 / 200);
+            }
+
             bool stable = false;
             solver.calculate(model, ref stable);
             Console.WriteLine("stable: {0}, combinations: {1}, type of the first: {2}", stable, solver.getCombinationCount(model), solver.getCombinationType(model, 0));
@@ -88,6 +109,18 @@ namespace Facade
                 double fx = 0, fy = 0, fz = 0;
                 solver.getResultReaction(model, node, 0, ref fx, ref fy, ref fz, ref mx, ref my, ref mz);
                 Console.WriteLine("reaction at node {0}: ({1:0.##}, {2:0.##}, {3:0.##}) N", node, fx, fy, fz);
+            }
+
+            for (int bar = 1; bar <= 4; bar++)
+            {
+                double r1 = 0, r2 = 0, d1 = 0, d2 = 0, l1 = 0, l2 = 0, ratio = 0, stress = 0, limit = 0;
+                solver.getResultRatioForDisplacement(model, bar, ref r1, ref r2, ref d1, ref d2, ref l1, ref l2);
+                solver.getResultRatioForStress(model, bar, 0, ref ratio, ref stress, ref limit);
+                Console.WriteLine("bar {0}: deflection y {1:0.####}/{2:0.##} = {3:0.###}, z {4:0.####}/{5:0.##} = {6:0.###}; stress {7:0.##}/{8} = {9:0.###}",
+                                  bar, d1, l1, r1, d2, l2, r2, stress, limit, ratio);
+                double ix = 0, iy = 0, iz = 0, w1 = 0, w2 = 0;
+                solver.getResultMinimumSection(model, bar, ref ix, ref iy, ref iz, ref w1, ref w2);
+                Console.WriteLine("bar {0}: minimum section Ix {1:0} Iy {2:0} Iz {3:0} mm4, W1 {4:0} W2 {5:0} mm3", bar, ix, iy, iz, w1, w2);
             }
 
             solver.destroyModel(model);
