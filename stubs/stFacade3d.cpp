@@ -293,8 +293,8 @@ static int analyse(Model *m)
         return 40;
     for (auto &[lid, ld] : m->loads)
         for (int on : ld.on)
-            if (ld.kind >= SURFACE && validate(m->claddings[on]))
-                return validate(m->claddings[on]);
+            if (int code = ld.kind >= SURFACE ? validate(m->claddings[on]) : 0)
+                return code;
 
     // Points: the bars' nodes and cut points, numbered along the bars.
     int n = m->division, count = 0;

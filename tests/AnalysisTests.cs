@@ -7,7 +7,6 @@ namespace Solver_FEA_2D.Tests
     public class AnalysisTests : Frame
     {
         const double E = 70000, Iy = 4.0e6;
-        static readonly bool[] fixedAll = { true, true, true, true, true, true };
 
         [Fact]
         public void cantileverMatchesBeamTheory()
@@ -46,13 +45,8 @@ namespace Solver_FEA_2D.Tests
         [Fact]
         public void barAndPointLoadsOnASimplySupportedBar()
         {
-            addBeam(2000);
-            support(1, 1, true, true, true, true, false, false);
-            support(2, 2, false, true, true, false, false, false);
-            solver.addLoadCase(model, 1, 0, 1, 0, 0, 0);
+            addLoadedSimpleBeam();
             solver.addLoadCase(model, 2, 1, 1.5, 0, 0, 0);
-            solver.addBarLoad(model, 1, 1, 0, 0, 0, 0, 1, 0, 0, -2, 0, 0, 0, 0, 0, -2, 0, 0, 0, true, false);
-            solver.setBarLoad(model, 1, 1);
             solver.addPointLoad(model, 2, 2, 0.5, 0, 0, 0, 0, 0, -1000, 0, 0, 0, true);
             solver.setBarLoad(model, 2, 1);
             calculate();

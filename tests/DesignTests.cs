@@ -7,7 +7,6 @@ namespace Solver_FEA_2D.Tests
     public class DesignTests : Frame
     {
         const double area = 1500 * 3000;
-        static readonly bool[] fixedAll = { true, true, true, true, true, true };
 
         /// <summary>
         /// The frame with fixed mullion feet, tops held along Y, and cladding 1 on its four nodes,
@@ -106,12 +105,7 @@ namespace Solver_FEA_2D.Tests
         [Fact]
         public void ratiosFollowTheLimitsAndTheResistance()
         {
-            addBeam(2000);
-            support(1, 1, true, true, true, true, false, false);
-            support(2, 2, false, true, true, false, false, false);
-            solver.addLoadCase(model, 1, 0, 1, 0, 0, 0);
-            solver.addBarLoad(model, 1, 1, 0, 0, 0, 0, 1, 0, 0, -2, 0, 0, 0, 0, 0, -2, 0, 0, 0, true, false);
-            solver.setBarLoad(model, 1, 1);
+            addLoadedSimpleBeam();
             calculate();
 
             double r1 = 0, r2 = 0, d1 = 0, d2 = 0, l1 = 0, l2 = 0;

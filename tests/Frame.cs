@@ -13,6 +13,7 @@ namespace Solver_FEA_2D.Tests
     {
         protected readonly Wrapper solver = new Wrapper();
         protected readonly IntPtr model;
+        protected static readonly bool[] fixedAll = { true, true, true, true, true, true };
 
         public Frame()
         {
@@ -57,6 +58,20 @@ namespace Solver_FEA_2D.Tests
             solver.addBar(model, 1, 1, 2, 0);
             solver.setBarSection(model, 1, 1);
             solver.setBarMaterial(model, 1, 1);
+        }
+
+        /// <summary>
+        /// The beam of 2000 mm, held at node 1 along all axes and about x, at node 2 along y and
+        /// z, under 2 N/mm along -Z in load case 1 (of type 0).
+        /// </summary>
+        protected void addLoadedSimpleBeam()
+        {
+            addBeam(2000);
+            support(1, 1, true, true, true, true, false, false);
+            support(2, 2, false, true, true, false, false, false);
+            solver.addLoadCase(model, 1, 0, 1, 0, 0, 0);
+            solver.addBarLoad(model, 1, 1, 0, 0, 0, 0, 1, 0, 0, -2, 0, 0, 0, 0, 0, -2, 0, 0, 0, true, false);
+            solver.setBarLoad(model, 1, 1);
         }
 
         /// <summary>
