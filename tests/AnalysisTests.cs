@@ -88,11 +88,7 @@ namespace Solver_FEA_2D.Tests
         [Fact]
         public void facadeSupportsCarryWindAndDeadLoad()
         {
-            addFrame();
-            support(1, 1, fixedAll);
-            solver.setSupport(model, 2, 1);
-            solver.addWindLoadSupport(model, 3, 0, 0, 90);
-            solver.addWindLoadSupport(model, 4, 0, 0, 90);
+            addHeldFrame();
             solver.addDeadLoadSupport(model, 4);
             solver.addLoadCase(model, 1, 0, 1, 0, 0, 0);
             solver.addDeadLoad(model, 1, 1, 1);
@@ -100,11 +96,7 @@ namespace Solver_FEA_2D.Tests
             solver.setNodeLoad(model, 2, 3);
             calculate();
 
-            double[] sum = new double[6];
-            for (int node = 1; node <= 4; node++)
-                for (int i = 0; i < 3; i++)
-                    sum[i] += reaction(node, 0)[i];
-            near(new double[] { 0, -1000, 2.7e-5 * 1500 * 9000, 0, 0, 0 }, sum, 1e-6);
+            near(new double[] { 0, -1000, 2.7e-5 * 1500 * 9000 }, sumOfReactions(0), 1e-6);
             Assert.Equal(0, reaction(3, 0)[2], 1e-9);
             Assert.NotEqual(0, reaction(4, 0)[2], 3);
             Assert.Equal(0, reaction(4, 0)[0], 1e-9);

@@ -9,31 +9,18 @@ namespace Solver_FEA_2D.Tests
         const double area = 1500 * 3000;
 
         /// <summary>
-        /// The frame with fixed mullion feet, tops held along Y, and cladding 1 on its four nodes,
+        /// The held frame with cladding 1 on its four nodes,
         /// its normal along -Y by the order of its vertices.
         /// </summary>
         void addCladFrame()
         {
-            addFrame();
-            support(1, 1, fixedAll);
-            solver.setSupport(model, 2, 1);
-            solver.addWindLoadSupport(model, 3, 0, 0, 90);
-            solver.addWindLoadSupport(model, 4, 0, 0, 90);
+            addHeldFrame();
             solver.addCladding(model, 1);
             solver.addNode2Cladding(model, 1, 0, 0, 0);
             solver.addNode2Cladding(model, 1, 1500, 0, 0);
             solver.addNode2Cladding(model, 1, 1500, 0, 3000);
             solver.addNode2Cladding(model, 1, 0, 0, 3000);
             solver.validateCladding(model, 1);
-        }
-
-        double[] sumOfReactions(int comb)
-        {
-            double[] sum = new double[6];
-            for (int node = 1; node <= 4; node++)
-                for (int i = 0; i < 6; i++)
-                    sum[i] += i < 3 ? reaction(node, comb)[i] : 0;
-            return sum;
         }
 
         [Fact]
@@ -50,10 +37,10 @@ namespace Solver_FEA_2D.Tests
                 solver.setCladdingLoad(model, i, 1);
             calculate();
 
-            near(new double[] { 0, 0.001 * area, 0, 0, 0, 0 }, sumOfReactions(0), 1e-6);
-            near(new double[] { 0, 0.002 * area, 0, 0, 0, 0 }, sumOfReactions(1), 1e-6);
-            near(new double[6], sumOfReactions(2), 1e-6);
-            near(new double[] { 0, 0, 0.0005 * area, 0, 0, 0 }, sumOfReactions(3), 1e-6);
+            near(new double[] { 0, 0.001 * area, 0 }, sumOfReactions(0), 1e-6);
+            near(new double[] { 0, 0.002 * area, 0 }, sumOfReactions(1), 1e-6);
+            near(new double[3], sumOfReactions(2), 1e-6);
+            near(new double[] { 0, 0, 0.0005 * area }, sumOfReactions(3), 1e-6);
             Assert.Equal(0, force(3, 3, 0.5)[4], 1e-6);
         }
 
@@ -73,7 +60,7 @@ namespace Solver_FEA_2D.Tests
             Assert.Equal(p * 150 * 1350 / 1500, Math.Abs(force(3, 0, 0)[4]), 1e-3);
             Assert.Equal(p * 150 * 150 / 1500, Math.Abs(force(3, 0, 0.5)[4]), 1e-3);
             Assert.Equal(0, force(4, 0, 0.5)[4], 1e-3);
-            near(new double[] { 0, 0, 2 * p, 0, 0, 0 }, sumOfReactions(0), 1e-6);
+            near(new double[] { 0, 0, 2 * p }, sumOfReactions(0), 1e-6);
         }
 
         [Fact]

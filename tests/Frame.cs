@@ -47,6 +47,18 @@ namespace Solver_FEA_2D.Tests
         }
 
         /// <summary>
+        /// The frame with fixed mullion feet (support 1) and its tops held along Y.
+        /// </summary>
+        protected void addHeldFrame()
+        {
+            addFrame();
+            support(1, 1, fixedAll);
+            solver.setSupport(model, 2, 1);
+            solver.addWindLoadSupport(model, 3, 0, 0, 90);
+            solver.addWindLoadSupport(model, 4, 0, 0, 90);
+        }
+
+        /// <summary>
         /// Bar 1 from node 1 (0,0,0) to node 2 (L,0,0), with section 1 and material 1 of the frame.
         /// </summary>
         protected void addBeam(double length)
@@ -106,6 +118,18 @@ namespace Solver_FEA_2D.Tests
             double[] r = new double[6];
             solver.getResultReaction(model, node, comb, ref r[0], ref r[1], ref r[2], ref r[3], ref r[4], ref r[5]);
             return r;
+        }
+
+        /// <summary>
+        /// The sum of the reaction forces Fx, Fy, Fz at the frame's four nodes.
+        /// </summary>
+        protected double[] sumOfReactions(int comb)
+        {
+            double[] sum = new double[3];
+            for (int node = 1; node <= 4; node++)
+                for (int i = 0; i < 3; i++)
+                    sum[i] += reaction(node, comb)[i];
+            return sum;
         }
 
         /// <summary>
