@@ -357,34 +357,41 @@ static int analyse(Model *m)
                         at(6 * p[e + i / 6] + i % 6, 6 * p[e + j / 6] + j % 6) += g[i][j];
         }
 
-    // Supports: springs, rigid ones as a stiff penalty.
-    double big = 0;
+    // Supports: springs, rigid ones as a stiff penalty, 1e8 times the largest diagonal term of
+    // their kind (translation or rotation). The first factorisation has rigid ones only as stiff
+    // as that term, so that no round-off of the penalty along an inclined support blurs its
+    // pivots: a pivot lost there against its diagonal term means the model can move freely.
+    double big[2] = {};
     for (int j = 0; j < N; j++)
-        big = std::max(big, K[j].back());
-    big *= 1e8;
-    for (auto &[node, list] : m->springs)
-        if (index.count(node))
-            for (const Spring &s : list)
-                for (int r = 0; r < 3; r++)
-                    for (int c = r; c < 3; c++)
-                        at(6 * index[node] + 3 * s.rot + r, 6 * index[node] + 3 * s.rot + c) += (s.rigid ? big : s.k) * s.d[r] * s.d[c];
-
-    // K = L·D·Lᵀ; a pivot lost against its diagonal term means the model can move freely.
-    for (int j = 0; j < N; j++)
+        big[j % 6 / 3] = std::max(big[j % 6 / 3], K[j].back());
+    const std::vector<std::vector<double>> bars = K;
+    for (double times : {1.0, 1e8})
     {
-        std::vector<double> &c = K[j];
-        double diag = c.back();
-        for (int i = top[j] + 1; i < j; i++)
-            for (int r = std::max(top[i], top[j]); r < i; r++)
-                c[i - top[j]] -= K[i][r - top[i]] * c[r - top[j]];
-        for (int i = top[j]; i < j; i++)
+        K = bars;
+        for (auto &[node, list] : m->springs)
+            if (index.count(node))
+                for (const Spring &s : list)
+                    for (int r = 0; r < 3; r++)
+                        for (int c = r; c < 3; c++)
+                            at(6 * index[node] + 3 * s.rot + r, 6 * index[node] + 3 * s.rot + c) += (s.rigid ? times * big[s.rot] : s.k) * s.d[r] * s.d[c];
+
+        // K = L·D·Lᵀ.
+        for (int j = 0; j < N; j++)
         {
-            double g = c[i - top[j]];
-            c[i - top[j]] = g / K[i].back();
-            c.back() -= g * c[i - top[j]];
+            std::vector<double> &c = K[j];
+            double diag = c.back();
+            for (int i = top[j] + 1; i < j; i++)
+                for (int r = std::max(top[i], top[j]); r < i; r++)
+                    c[i - top[j]] -= K[i][r - top[i]] * c[r - top[j]];
+            for (int i = top[j]; i < j; i++)
+            {
+                double g = c[i - top[j]];
+                c[i - top[j]] = g / K[i].back();
+                c.back() -= g * c[i - top[j]];
+            }
+            if (times == 1 && !(c.back() > 1e-9 * diag))
+                return 44;
         }
-        if (!(c.back() > 1e-9 * diag))
-            return 44;
     }
 
     // One combination per load case, its loads times its first multiplier.
@@ -536,7 +543,7 @@ static int analyse(Model *m)
                 if (index.count(node))
                 {
                     int d0 = 6 * index[node] + 3 * s.rot;
-                    double f = (s.rigid ? big : s.k) * dot(s.d, V{F[d0], F[d0 + 1], F[d0 + 2]});
+                    double f = (s.rigid ? 1e8 * big[s.rot] : s.k) * dot(s.d, V{F[d0], F[d0 + 1], F[d0 + 2]});
                     for (int c = 0; c < 3; c++)
                         r[3 * s.rot + c] -= f * s.d[c];
                 }

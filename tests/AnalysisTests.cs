@@ -103,6 +103,24 @@ namespace Solver_FEA_2D.Tests
         }
 
         [Fact]
+        public void inclinedSupportHoldsAlongItsAxis()
+        {
+            addBeam(2000);
+            support(1, 1, false, true, true, true, false, false);
+            solver.addSupport(model, 2, 0, 30, 0, false, true, true, false, false, false, 0, 0, 0, 0, 0, 0);
+            solver.setSupport(model, 2, 2);
+            solver.addLoadCase(model, 1, 0, 1, 0, 0, 0);
+            solver.addNodeLoad(model, 1, 1, 0, 0, 0, 0, 0, -1000, 0, 0, 0);
+            solver.setNodeLoad(model, 1, 2);
+            bool stable = true;
+            fails(44, () => solver.calculate(model, ref stable));
+
+            support(3, 1, true, false, false, false, false, false);
+            calculate();
+            near(new[] { 1000 * Math.Tan(Math.PI / 6), 0, 1000, 0, 0, 0 }, reaction(2, 0), 1e-3);
+        }
+
+        [Fact]
         public void outOfRangeInputGivesItsCode()
         {
             addBeam(2000);
