@@ -53,13 +53,14 @@ struct Material { double E, nu, fy, rho; };
 struct Section { double A, Ix, Iy, Iz, Wy, Wz, extra; };
 
 /// A support term on a node: a spring of stiffness k, or a rigid one, along d on the node's
-/// translations or rotations.
+/// translations or rotations; d follows the gravity axis for a dead load support.
 struct Spring
 {
     bool rot;
     V d;
     double k;
     bool rigid;
+    bool gravity = false;
 };
 
 struct Support
@@ -631,6 +632,10 @@ void SML_SetGravityAxis(Model *m, double x, double y, double z, int *err)
     *err = norm(g) == 0 ? 2 : 0;
     if (!*err)
         m->gravity = unit(g);
+    for (auto &[node, list] : m->springs)
+        for (Spring &s : list)
+            if (s.gravity)
+                s.d = m->gravity;
 }
 
 void SML_LocalCoordinateType(Model *m, int a)
@@ -742,7 +747,7 @@ void SML_AddDeadLoadSupport(Model *m, int node, int *err)
     REC(node);
     *err = m->nodes.count(node) ? 0 : 8;
     if (!*err)
-        m->springs[node].push_back(Spring{false, m->gravity, 0, true});
+        m->springs[node].push_back(Spring{false, m->gravity, 0, true, true});
 }
 
 void SML_AddWindLoadSupport(Model *m, int node, double ax, double ay, double az, int *err)

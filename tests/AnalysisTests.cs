@@ -100,6 +100,12 @@ namespace Solver_FEA_2D.Tests
             Assert.Equal(0, reaction(3, 0)[2], 1e-9);
             Assert.NotEqual(0, reaction(4, 0)[2], 3);
             Assert.Equal(0, reaction(4, 0)[0], 1e-9);
+
+            // The dead load support follows a gravity axis set after it.
+            solver.setGravityAxis(model, -1, 0, 0);
+            calculate();
+            Assert.Equal(0, reaction(4, 0)[2], 1e-9);
+            Assert.NotEqual(0, reaction(4, 0)[0], 3);
         }
 
         [Fact]
