@@ -38,15 +38,10 @@ namespace Solver_FEA_2D
         /// </summary>
         public Wrapper()
         {
-            // The base directory with its trailing separator removed; the load calls below take
-            // bare file names, so they follow the standard Windows DLL search order and do not use
-            // this value.
-            string PATH = System.IO.Path.GetDirectoryName(System.AppDomain.CurrentDomain.BaseDirectory);
-
-            // Each GetLastWin32Error read follows its own LoadLibrary call at once, because any
-            // later Win32 call may overwrite the thread's last error. The four codes are kept so a
-            // load failure can report which library failed and why.
-            int err = Marshal.GetLastWin32Error();
+            // The load calls below take bare file names, so they follow the standard Windows DLL
+            // search order. Each GetLastWin32Error read follows its own LoadLibrary call at once,
+            // because any later Win32 call may overwrite the thread's last error. The four codes
+            // are kept so a load failure can report which library failed and why.
             // The three supporting libraries are loaded before stFacade3d.dll so they are already
             // in the process when the solver library is loaded. Keep this order if the list
             // changes.
@@ -60,7 +55,7 @@ namespace Solver_FEA_2D
             // Every solver entry point is looked up in this handle only. The other three handles
             // are kept so their libraries stay loaded for the life of the process.
             pDll = NativeMethods.LoadLibrary("stFacade3d.dll");
-            err = Marshal.GetLastWin32Error();
+            int err = Marshal.GetLastWin32Error();
 
             // LoadLibrary returns a null handle on failure, and IntPtr.Zero prints as "0". Only
             // the solver library decides success here; a failed supporting library shows up in the
