@@ -57,10 +57,10 @@ namespace Solver_FEA_2D
             pDll = NativeMethods.LoadLibrary("stFacade3d.dll");
             int err = Marshal.GetLastWin32Error();
 
-            // LoadLibrary returns a null handle on failure, and IntPtr.Zero prints as "0". Only
-            // the solver library decides success here; a failed supporting library shows up in the
-            // message only when the solver library also fails.
-            if (pDll.ToString() == "0")
+            // LoadLibrary returns a null handle on failure. Only the solver library decides
+            // success here; a failed supporting library shows up in the message only when the
+            // solver library also fails.
+            if (pDll == IntPtr.Zero)
             {
                 // The message lists the four error codes and then the four handles, in the order
                 // stFacade3d, icModule, icCommon, icCalc reversed to match the load order:
